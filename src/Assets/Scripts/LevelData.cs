@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelData : MonoBehaviour {
+    public Sprite bgSprite;
+    public GameObject[] formationPrefabs;
+
+}
