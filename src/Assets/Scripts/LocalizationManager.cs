@@ -15,6 +15,8 @@ public class LocalizationManager: MonoBehaviour
         if(instance==null)
         {
             instance = this;
+            GlobalData.systemLanguage = Application.systemLanguage.ToString();
+            LoadLocalizedText("Localization/" + GlobalData.systemLanguage);
         }else if(instance != this)
         {
             Destroy(gameObject);

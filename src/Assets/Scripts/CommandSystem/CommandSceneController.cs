@@ -103,7 +103,7 @@ public class CommandSceneController : MonoBehaviour
     }
 
     // 随机出题
-    int length = p_QAArray.Length - 1;
+    int length = p_QAArray.Length;
 
     int random = UnityEngine.Random.Range(0, length);
 
@@ -244,6 +244,9 @@ public class CommandSceneController : MonoBehaviour
       //跳转到制定脚本
       case CMDType.CMDGoToScene:
         ExecuteCMDGoToScene(command);
+        break;
+      case CMDType.CMDStoreInt:
+        PlayerPrefs.SetInt(((CMDStoreInt)command).key, ((CMDStoreInt)command).intNum);
         break;
       case CMDType.CMDChangeChara:
         ExecuteCMDChangeChara(command);

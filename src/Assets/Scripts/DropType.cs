@@ -1,0 +1,7 @@
+// 掉落物的种类
+public enum DropType
+{
+    DropTypeCoin,
+    DropTypeIncHP,
+    DropTypeWeapon
+}
