@@ -199,6 +199,7 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
         public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p)
         {

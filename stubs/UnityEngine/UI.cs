@@ -2,6 +2,7 @@
 // Unity ad service (UnityEngine.Advertisements). Not Unity. There is no ad network here: no ad is ever
 // ready unless a test's own call makes it so.
 using System;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -56,6 +57,8 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
+        public GameObject[] GetRootGameObjects() =>
+            EngineLoop.all.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
     }
 
     public enum LoadSceneMode { Single }
