@@ -72,6 +72,8 @@ public static class Game
         if (image && image.enabled) line += $" image[{image.sprite?.name}{(image.color == Color.white ? "" : ", " + image.color)}{(image.fillAmount < 1 ? $", fill {image.fillAmount:F2}" : "")}]";
         Text text = go.GetComponent<Text>();
         if (text && text.enabled) line += $" \"{text.text}\"";
+        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite) line += $" sprite[{sprite.sprite?.name}]";
         Slider slider = go.GetComponent<Slider>();
         if (slider) line += $" slider {slider.value:F2}";
         Button button = go.GetComponent<Button>();

@@ -82,7 +82,6 @@ namespace UnityEngine
         {
             pendingScene = null;
             foreach (var go in all.ToList()) if (!go.destroyed && !go.Root().ddol) DestroyNow(go, true);
-            Time.timeScale = 1;
             sceneName = scene;
             laying = true;
             try { scenes[scene](); } finally { laying = false; }

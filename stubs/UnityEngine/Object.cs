@@ -29,6 +29,7 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = GameObject.CloneTree(src, map);
             copy.transform.localPosition = src.transform.position;
+            copy.name = src.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Value is Component c && !(c is Transform)) Remap(c, c.GetType(), map);
             EngineLoop.Wake(copy);
