@@ -52,5 +52,8 @@ static class Play
         Assert.Equal("GameScene", Scene);
     }
 
+    public static int Count(string name) =>
+        System.Linq.Enumerable.Count(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects(), g => g.name == name && g.activeSelf);
+
     public static void NoErrors() => Assert.Empty(EngineLoop.errors);
 }
