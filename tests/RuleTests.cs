@@ -23,8 +23,6 @@ public class RuleTests
         return go.AddComponent<T>();
     }
 
-    static int Count(string name) => UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Count(g => g.name == name);
-
     [Fact]
     public void CommandParserReadsEveryCommandKind()
     {
@@ -150,7 +148,7 @@ public class RuleTests
             player.weapons = new[] { emitter.gameObject };
         });
         EngineLoop.Run(1);
-        Assert.Equal(2, Count("B(Clone)"));
+        Assert.Equal(2, Play.Count("B(Clone)"));
 
         player.weaponUpgrate.ExpIncreased(2);
         Assert.Equal(0.25f, emitter.interval, 3);
@@ -161,11 +159,11 @@ public class RuleTests
         player.skillNaHan(1);
         Assert.Equal(2f, emitter.boost);
         EngineLoop.Run(1);
-        Assert.Equal(6, Count("B(Clone)"));
+        Assert.Equal(6, Play.Count("B(Clone)"));
         var bullets = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Where(g => g.name == "B(Clone)").ToList();
         Assert.Equal(20f, bullets.Last().GetComponent<Bullet>().damage);
         EngineLoop.Run(1);
-        Assert.Equal(8, Count("B(Clone)"));
+        Assert.Equal(8, Play.Count("B(Clone)"));
         Assert.Equal(1f, emitter.boost);
     }
 

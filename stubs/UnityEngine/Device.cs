@@ -71,7 +71,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> values = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => values[name] = value;
         public void SetTrigger(string name) => values[name] = true;
-        public bool GetBool(string name) => values.TryGetValue(name, out var v) && v;
     }
 
     public class SpriteRenderer : Component

@@ -35,7 +35,6 @@ namespace UnityEngine
             EngineLoop.Wake(copy);
             return (T)map[original];
         }
-        public static Object Instantiate(Object original) => Instantiate<Object>(original);
 
         // 复制体内所有指向原件层级的引用都改指复制体（字段、数组、[Serializable] 类）
         static void Remap(object target, Type type, Dictionary<object, object> map)
@@ -166,7 +165,6 @@ namespace UnityEngine
         public GameObject gameObject;
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();

@@ -71,7 +71,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
         public static void SetInt(string key, int value) { values[key] = value.ToString(); Save(); }
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(values)); }
     }
 
