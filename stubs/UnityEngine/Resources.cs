@@ -31,10 +31,9 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(root, path)))
-                ? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(root, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
-                : null;
-            if (file == null || Path.GetFileName(path) == "") return null;
+            string dir = Path.GetDirectoryName(Path.Combine(root, path)), fileName = Path.GetFileName(path);
+            string file = fileName != "" && Directory.Exists(dir) ? Directory.GetFiles(dir, fileName + ".*").FirstOrDefault() : null;
+            if (file == null) return null;
             if (!loaded.TryGetValue(file, out var asset))
             {
                 string name = Path.GetFileNameWithoutExtension(file);
