@@ -83,6 +83,9 @@ public static partial class Scenes
         explosion.audioClip = Sound("explode");
         Add<Rigidbody2D>(explosion.gameObject);
         Add<SpriteRenderer>(explosion.gameObject).sprite = Sprite("explosion");
+        var clip = Add<Animator>(explosion.gameObject);
+        clip.clipLength = 0.5f;
+        clip.endEvent = "DestroyExplosion";
         var coin = Drop(prefabs, "Coin", DropType.DropTypeCoin, 5);
         var heal = Drop(prefabs, "HPDrop", DropType.DropTypeIncHP, 20);
         var weaponDrop = Drop(prefabs, "WeaponDrop", DropType.DropTypeWeapon, 1);
@@ -94,6 +97,8 @@ public static partial class Scenes
         hongJinJun.dropPrefab = coin;
         var yuanBing = Enemy(prefabs, TheEnemyNames.Enemy_03_YuanBing, 40, 30, explosion.gameObject, weaponDrop);
         Add<WeaponSpeedUpgrate>(yuanBing.gameObject);
+        foreach (var dasher in new[] { daHuang, hongJinJun, yuanBing }) dasher.m_behaviourCount = 1;
+        var stoneWall = Enemy(prefabs, TheEnemyNames.Enemy_14_StoneWall, 360, 100, explosion.gameObject);
         var fire = Add<IntervalFire>(yuanBing.gameObject);
         fire.fireUnits = new[]
         {
@@ -107,8 +112,9 @@ public static partial class Scenes
             Formation(prefabs, "HongJinJunPair", hongJinJun.gameObject, -0.5f, 0.5f),
             Formation(prefabs, "YuanBingOne", yuanBing.gameObject, 0),
             Formation(prefabs, "YuanBingRow", yuanBing.gameObject, -1.5f, 0, 1.5f),
+            Formation(prefabs, "StoneWallOne", stoneWall.gameObject, 0),
         };
-        var levels = new[] { new[] { 0, 1, 2 }, new[] { 3, 1, 0, 2 } }.Select((order, i) =>
+        var levels = new[] { new[] { 0, 1, 2 }, new[] { 4, 3, 1, 0, 2 } }.Select((order, i) =>
         {
             var level = Add<LevelData>(Go("Level" + i, prefabs));
             level.bgSprite = Sprite("level_bg_0" + i);
@@ -117,13 +123,13 @@ public static partial class Scenes
         }).ToArray();
 
         var player = Body("Player", prefabs, TheTags.PlayerTag, GlobalData.CommonLayer, 1, "player", false);
-        player.transform.position = new Vector3(0, -3, 0);
         Add<Character>(player).maxHP = 100;
         var baba = Add<PlayerBehaviour>(player);
         baba.weaponUpgrate = Add<WeaponSpeedUpgrate>(player);
         baba.animator = Add<Animator>(player);
         baba.weapons = new[] { ("Stone", 0.5f, 10f), ("Fist", 0.3f, 6f), ("Bow", 0.8f, 25f), ("BloodBall", 1f, 40f) }
             .Select(w => Emitter(w.Item1, player, playerBullet, w.Item2, w.Item3, 5).gameObject).ToArray();
+        player.transform.position = new Vector3(0, -3, 0);
 
         var skill = Go("LiuErErSkill", prefabs);
         Img("Fill", skill, "liuerer_fill");

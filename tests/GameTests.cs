@@ -6,7 +6,7 @@ using Xunit;
 
 public class GameTests
 {
-    const string DaHuang = "Enemy_01_DaHuang(Clone)";
+    const string DaHuang = "Enemy_01_DaHuang(Clone)", StoneWall = "Enemy_14_StoneWall(Clone)";
     static float HP => Play.Get<Slider>("HPSlider").value;
     static BulletEmitter Stone => Play.Get<BulletEmitter>("Player(Clone)/Stone");
 
@@ -34,7 +34,7 @@ public class GameTests
     {
         Play.ToGame(0);
         Play.Find("Player(Clone)").GetComponent<Character>().TakeDamage(50);
-        Play.Wait(1.4f);
+        Play.Wait(2);
         Transform bar = Play.Find(DaHuang + "/HPBar/Bar").transform;
         Assert.True(bar.localScale.x < 1);
         Play.Wait(1.2f);
@@ -50,24 +50,21 @@ public class GameTests
     }
 
     [Fact]
-    public void EnemiesHurtThePlayerUntilTheGameIsLost()
+    public void TheStoneWallOutlastsTheStoneReachesThePlayerAndTheGameIsLost()
     {
-        Play.ToGame(0, coins: 7);
-        GameObject player = Play.Find("Player(Clone)");
-        GameObject enemy = Play.Find(DaHuang);
-        enemy.transform.position = player.transform.position;
-        Play.Wait(0.1f);
-        Assert.Equal(0.8f, HP, 2);
-        Assert.False(enemy);
-        enemy = Play.Find(DaHuang);
-        enemy.GetComponent<EnemyBehaviour>().hitHarm = 100;
-        enemy.transform.position = player.transform.position;
-        Play.Wait(0.1f);
+        Play.ToGame(1, coins: 7);
+        Assert.Equal(1f, HP);
+        Play.Wait(14.2f);
+        Assert.True(Play.Shown("Player(Clone)") && Play.Shown(StoneWall));
+        Play.Wait(0.2f);
         Assert.False(Play.Shown("Player(Clone)"));
         Assert.True(HP <= 0);
-        Play.Wait(2.8f);
+        Assert.Equal(2, Play.Count("Explosion(Clone)"));
+        Play.Wait(0.6f);
+        Assert.Equal(0, Play.Count("Explosion(Clone)"));
+        Play.Wait(1.8f);
         Assert.Equal("GameScene", Play.Scene);
-        Play.Wait(0.3f);
+        Play.Wait(0.6f);
         Assert.Equal("GameOverScene", Play.Scene);
         Assert.Equal(7, PlayerData.GetCoinNum());
         Play.Click("ReplayButton");
@@ -98,9 +95,9 @@ public class GameTests
     }
 
     [Fact]
-    public void WeaponButtonsChangeTheWeapon()
+    public void WeaponButtonsChangeTheWeaponAndTheBowBreaksTheStoneWallInTime()
     {
-        Play.ToGame(0);
+        Play.ToGame(1);
         Assert.False(Play.Shown("Weapon3"));
         Assert.Equal(Color.red, Play.Color("Weapon0"));
         Play.Click("Weapon2");
@@ -108,6 +105,10 @@ public class GameTests
         Assert.True(Play.Shown("Player(Clone)/Bow"));
         Assert.False(Play.Shown("Player(Clone)/Stone"));
         Assert.Contains("♪ weapon_change", Play.Out.ToString());
+        Play.Wait(13);
+        Assert.Equal((false, true), (Play.Shown(StoneWall), Play.Shown("Player(Clone)")));
+        Play.Wait(30);
+        Assert.Equal("GameWinScene", Play.Scene);
         Play.NoErrors();
     }
 
@@ -131,6 +132,7 @@ public class GameTests
         Assert.InRange(Play.Get<Image>("SkillNode/LiuErErSkill(Clone)/Fill").fillAmount, 0.4f, 0.6f);
         Play.Wait(5.1f);
         Assert.True(Play.Get<Image>("SkillNode/LiuErErSkill(Clone)/Fill").fillAmount <= 0);
+        Assert.Equal((false, true), (Play.Shown(StoneWall), Play.Shown("Player(Clone)")));
         game.gameCoinNum = 5;
         Play.Click(button);
         Assert.Equal((5, 1f), (game.gameCoinNum, Stone.boost));
@@ -141,13 +143,15 @@ public class GameTests
     public void PauseStopsTimeAndResumeRestartAndQuitWork()
     {
         Play.ToGame(0);
+        Play.Wait(3.2f);
+        GameObject enemy = Play.Find(DaHuang), coin = Play.Find("Coin(Clone)");
+        float y = enemy.transform.position.y;
+        Vector3 coinAt = coin.transform.position;
         Play.Click("PauseButton");
         Assert.True(Play.Shown("PausePanel"));
         Assert.False(Game.Click("PauseButton"));
-        GameObject enemy = Play.Find(DaHuang);
-        float y = enemy.transform.position.y;
         Play.Wait(1);
-        Assert.Equal(y, enemy.transform.position.y);
+        Assert.Equal((y, coinAt), (enemy.transform.position.y, coin.transform.position));
         Play.Click("ResumeButton");
         Play.Wait(0.5f);
         Assert.True(enemy.transform.position.y < y);

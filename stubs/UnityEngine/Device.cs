@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine: the device (Application, Input, Camera) and the audio, animator and
-// sprite components. Not Unity: the example sets the device; a sound that starts writes a console line.
+// sprite components. Not Unity: the example sets the device; a sound that starts writes a console line;
+// an animator plays no frames, only its clip's end event.
 using System;
 using System.Collections.Generic;
 
@@ -71,6 +72,19 @@ namespace UnityEngine
         readonly Dictionary<string, bool> values = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => values[name] = value;
         public void SetTrigger(string name) => values[name] = true;
+
+        // Not Unity's API: the one clip the example gives an object, clipLength seconds of scaled time,
+        // whose end event (an animation event in Unity) sends endEvent to the object's scripts.
+        public float clipLength;
+        public string endEvent;
+        float played;
+        internal void Advance()
+        {
+            if (endEvent == null || played >= clipLength) return;
+            played += Time.deltaTime;
+            if (played >= clipLength)
+                foreach (var script in GetComponents<MonoBehaviour>()) EngineLoop.Send(script, endEvent);
+        }
     }
 
     public class SpriteRenderer : Component

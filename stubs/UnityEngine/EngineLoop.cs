@@ -56,6 +56,7 @@ namespace UnityEngine
                 Physics2D.Step(Time.deltaTime);
             }
             foreach (var b in Behaviours().Where(b => b.started && b.enabled).ToList()) Send(b, "Update");
+            foreach (var a in Live().SelectMany(g => g.GetComponents<Animator>())) a.Advance();
             Time.time += Time.deltaTime;
             foreach (var r in routines.Where(r => r.frame != frame).ToList())
             {
@@ -75,8 +76,10 @@ namespace UnityEngine
 
         static bool Alive(MonoBehaviour b) => b && b.gameObject.activeInHierarchy;
 
+        static IEnumerable<GameObject> Live() => all.ToList().Where(g => !g.destroyed && g.activeInHierarchy);
+
         internal static IEnumerable<MonoBehaviour> Behaviours() =>
-            all.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.awoken);
+            Live().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.awoken);
 
         internal static void LoadNow(string scene)
         {

@@ -35,7 +35,7 @@ public class DropBehaviour : MonoBehaviour
 
         if (Time.deltaTime == 0)
         {
-            y = 0;
+            y = position.y;
         }
         Vector3 newPostion = new Vector3(position.x, y, position.z);
         transform.position = newPostion;
