@@ -109,6 +109,8 @@ public static partial class Scenes
         level.pointerObj = Img("Pointer", level.p_map).gameObject;
         level.redButtonNormalSprite = Sprite("red_button");
         level.redButtonPressedSprite = Sprite("red_button_pressed");
+        Btn("TestAfter1", canvas, () => level.TestPlayAfterLevel(0), "测试：第1关之后");
+        Btn("TestAfter2", canvas, () => level.TestPlayAfterLevel(1), "测试：第2关之后");
         Btn("CenterButton", canvas, level.centerButtonClicked, "回到中心");
         Btn("BackButton", canvas, level.BackToStart, "返回");
     }

@@ -47,7 +47,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelMapShowsWonAndNextLevelsDragsWithinLimitsAndOpensTheStory()
+    public void LevelMapShowsWonAndNextLevelsDragsWithinLimitsAndOpensTheStories()
     {
         Play.Start();
         PlayerData.SetLevelWon(0);
@@ -70,6 +70,10 @@ public class MenuTests
         Assert.Equal("StartScene", Play.Scene);
         Assert.True(Playing());
         Play.Click("StartButton");
+        Play.Click("TestAfter2");
+        Play.Click("TouchButton");
+        Assert.Equal("元兵退了，朱八八和刘二二继续上路。", Play.Text("DialogText"));
+        Play.Click("SkipButton");
         Play.Click("Level2");
         Assert.Equal("ScriptScene", Play.Scene);
         Assert.Equal("bg_temple", Play.Sprite("BG"));
