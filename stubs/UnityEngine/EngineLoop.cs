@@ -76,7 +76,7 @@ namespace UnityEngine
 
         static bool Alive(MonoBehaviour b) => b && b.gameObject.activeInHierarchy;
 
-        static IEnumerable<GameObject> Live() => all.ToList().Where(g => !g.destroyed && g.activeInHierarchy);
+        internal static IEnumerable<GameObject> Live() => all.ToList().Where(g => !g.destroyed && g.activeInHierarchy);
 
         internal static IEnumerable<MonoBehaviour> Behaviours() =>
             Live().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.awoken);

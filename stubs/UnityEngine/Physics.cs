@@ -35,7 +35,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var live = EngineLoop.all.ToList().Where(g => !g.destroyed && g.activeInHierarchy).ToList();
+            var live = EngineLoop.Live().ToList();
             foreach (var body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null))
                 body.transform.position += (Vector3)body.velocity * dt;
             var boxes = live.Select(g => g.GetComponent<BoxCollider2D>()).Where(b => b != null && b.enabled).ToList();
