@@ -127,6 +127,7 @@ public class GameTests
         Assert.Contains("♪ skill_nahan", Play.Out.ToString());
         Assert.Equal(2, Stone.boost);
         Assert.False(Game.Click(button));
+        Assert.True(Play.Find("SkillNode").transform.GetChild(1).Find("LiuErErButton").GetComponent<Button>().enabled);
         Play.Wait(5);
         Assert.Equal(1, Stone.boost);
         Assert.InRange(Play.Get<Image>("SkillNode/LiuErErSkill(Clone)/Fill").fillAmount, 0.4f, 0.6f);

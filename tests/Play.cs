@@ -42,7 +42,7 @@ static class Play
         Start();
         for (int i = 0; i < level; i++) PlayerData.SetLevelWon(i);
         PlayerData.SetCoinNum(coins);
-        if (skill) PlayerData.SetSkillUnlock(0);
+        if (skill) { PlayerData.SetSkillUnlock(0); PlayerData.SetSkillUnlock(1); }
         Click("StartButton");
         Click("Level" + (level + 1));
         Click("SkipButton");

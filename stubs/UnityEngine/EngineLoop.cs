@@ -140,6 +140,8 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
         static void Step(MonoBehaviour owner, IEnumerator routine, float until)
         {
             if (Time.time < until) { routines.Add((owner, routine, until, -1)); return; }

@@ -180,6 +180,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
         public void Invoke(string methodName, float time) => EngineLoop.Invoke(this, methodName, time);
     }
 

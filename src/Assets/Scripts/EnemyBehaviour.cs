@@ -318,6 +318,7 @@ public class EnemyBehaviour : MonoBehaviour {
     {
         int p_randomRunFlag = Random.Range(1,10);
         if(p_randomRunFlag <= 0.60f * 10) {
+              StopAllCoroutines();
             //用随机值代表角度
               float p_angle = Random.Range(-5.0f, 5.0f);
               float p_speed = Random.Range(2.0f, 10.0f);
@@ -329,6 +330,7 @@ public class EnemyBehaviour : MonoBehaviour {
     IEnumerator liuFuTongRestore(float aDelay)
     {
         yield return new WaitForSeconds(aDelay);
+        speedX = 0;
         speedY = 0;
         StartCoroutine(smoothMoveToWithSpeed(m_fixedPos, 5));
 

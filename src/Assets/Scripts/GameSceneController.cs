@@ -72,7 +72,9 @@ public class GameSceneController : MonoBehaviour
                 p_liuErErFill = p_skillPrefabs[i].transform.Find("Fill").GetComponent<Image>();
                 p_liuErErButton = p_skillPrefabs[i].transform.Find("LiuErErButton").GetComponent<Button>();
                 p_liuErErButton.enabled = true;
-                p_liuErErButton.onClick.AddListener(skillButtonClicked);
+                Button p_button = p_liuErErButton;
+                Image p_fill = p_liuErErFill;
+                p_liuErErButton.onClick.AddListener(() => { p_liuErErButton = p_button; p_liuErErFill = p_fill; skillButtonClicked(); });
                 initX++;
             }
         }
@@ -245,13 +247,15 @@ public class GameSceneController : MonoBehaviour
     {
         float fillAmount = 0;
         float currentFillAmount = 1;
+        Image p_fill = p_liuErErFill;
+        Button p_button = p_liuErErButton;
         while (currentFillAmount > fillAmount)
         {
             currentFillAmount -= Time.deltaTime / aCoolTime;
-            p_liuErErFill.fillAmount = currentFillAmount;
+            p_fill.fillAmount = currentFillAmount;
             yield return 0;
         }
-        p_liuErErButton.enabled = true;
+        p_button.enabled = true;
     }
 
     //刘二二技能
