@@ -1,6 +1,7 @@
 // The example program: starts the game at StartScene on the stand-in engine and reads the player's
 // commands (click NAME, wait SECONDS, drag DX DY, look) from standard input, one a line.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -83,17 +84,18 @@ public static class Game
         for (int i = 0; i < go.transform.childCount; i++) Describe(go.transform.GetChild(i).gameObject, depth + 1, sb);
     }
 
+    static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
     // 执行一行命令
     public static void Run(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
         switch (words[0])
         {
-            case "click": Click(words[1]); break;
-            case "wait": Wait(float.Parse(words[1])); break;
-            case "drag":
-                string[] d = words[1].Split(' ');
-                Drag(float.Parse(d[0]), float.Parse(d[1]));
+            case "click" when words.Length == 2: Click(words[1]); break;
+            case "wait" when words.Length == 2 && Number(words[1], out float seconds): Wait(seconds); break;
+            case "drag" when words.Length == 2 && words[1].Split(' ') is [var dx, var dy] && Number(dx, out float x) && Number(dy, out float y):
+                Drag(x, y);
                 break;
             case "look": Console.Write(Look()); break;
             case "": break;

@@ -58,7 +58,9 @@ public class MenuTests
 
         Transform map = Play.Find("Map").transform;
         Vector3 center = map.localPosition;
-        Game.Drag(100, 50);
+        Game.Run("drag 100 50");
+        Assert.Equal(center + new Vector3(100, 50, 0), map.localPosition);
+        foreach (string wrong in new[] { "drag 100", "drag a b", "wait", "wait x", "click" }) Game.Run(wrong);
         Assert.Equal(center + new Vector3(100, 50, 0), map.localPosition);
         Game.Drag(1000, 0);
         Assert.Equal(center + new Vector3(100, 50, 0), map.localPosition);
