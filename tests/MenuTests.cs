@@ -117,6 +117,21 @@ public class MenuTests
         Assert.Equal("前面的路不好走，先挑个同伴吧。", Play.Text("DialogText"));
         Play.Click("TouchButton");
         Assert.Equal("CharacterSelectScene", Play.Scene);
+
+        CommandCache.commandListCache["TwoOptions"] = CommandParser.ParseScript("<S><ShowText Text='选'/><Choice><O Title='甲' EXEFile='PreEnd'/><O Title='乙' EXEFile='PreEnd'/></Choice></S>");
+        CommandSceneController.GoToCMDScene("TwoOptions", "QA_00");
+        Play.Wait(1);
+        Play.Click("TouchButton");
+        Assert.Equal(("甲", "乙", false), (Play.Text("Option1/Text"), Play.Text("Option2/Text"), Play.Shown("Option3")));
+        Play.Click("Option2");
+        Play.Wait(3);
+        Assert.Equal("前面的路不好走，先挑个同伴吧。", Play.Text("DialogText"));
+        LoadingSceneController.Forward(LoadingForward.StoryToLevelSelect);
+        Play.Wait(0.1f);
+        Assert.Equal("LevelScene", Play.Scene);
+        LoadingSceneController.Forward(LoadingForward.StoryToCharSelect);
+        Play.Wait(0.1f);
+        Assert.Equal("CharacterSelectScene", Play.Scene);
         Play.NoErrors();
     }
 

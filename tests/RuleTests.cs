@@ -26,6 +26,8 @@ public class RuleTests
     [Fact]
     public void CommandParserReadsEveryCommandKind()
     {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         var commands = CommandParser.ParseScript(@"<S>
             <ShowText Text='你好' Sound='v'/><ShowText Text='无声'/>
             <ShowQuestion Question='Q' A='a' B='b' C='c' D='d' Answer='C'/>
@@ -49,6 +51,7 @@ public class RuleTests
         Assert.Equal("f", ((CMDExeCMD)commands[13]).file);
         var choice = (CMDChoice)commands[14];
         Assert.Equal(new[] { "一:f1", "二:f2", "三:f3" }, choice.titleOpts.Select(o => o.title + ":" + o.exeFile));
+        System.Globalization.CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

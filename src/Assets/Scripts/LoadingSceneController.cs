@@ -31,6 +31,14 @@ public class LoadingSceneController : MonoBehaviour {
     static private void GoToScene()
     {
         switch (forward) {
+            case LoadingForward.StoryToLevelSelect:
+                StoryToLevelSelect();
+                break;
+
+            case LoadingForward.StoryToCharSelect:
+                StoryToCharSelect();
+                break;
+
             case LoadingForward.SelectToGame:
                 SelectToGame();
                 break;

@@ -132,8 +132,8 @@ public class CommandParser  {
             string imageNameStr = attributes.GetNamedItem(CommandParam.IMAGE).InnerText;
             string xStr = attributes.GetNamedItem(CommandParam.X).InnerText;
             string yStr = attributes.GetNamedItem(CommandParam.Y).InnerText;
-            float x = float.Parse(xStr);
-            float y = float.Parse(yStr);
+            float x = float.Parse(xStr, System.Globalization.CultureInfo.InvariantCulture);
+            float y = float.Parse(yStr, System.Globalization.CultureInfo.InvariantCulture);
             changeCharaCMD.name = nameStr;
             changeCharaCMD.image = imageNameStr;
             changeCharaCMD.x = x;
@@ -169,6 +169,7 @@ public class CommandParser  {
             choiceCMD.commandType = CMDType.CMDChoice;
 
             XmlNodeList nodeList = node.ChildNodes;
+            choiceCMD.titleOpts = new CMDChoice.TitleOption[nodeList.Count];
             for (int i = 0; i < nodeList.Count; i++)
             {
                 var childAttributes = nodeList[i].Attributes;

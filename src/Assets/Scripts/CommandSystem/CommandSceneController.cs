@@ -201,8 +201,8 @@ public class CommandSceneController : MonoBehaviour
     {
       Command command = commandArray[commandIndex];
 
-      ExecuteCommand(command);
       commandIndex += 1;
+      ExecuteCommand(command);
 
       if (!IsBlockCommand(command))
       {
@@ -279,6 +279,10 @@ public class CommandSceneController : MonoBehaviour
       return true;
     }
     if (CMDType.CMDChoice == command.commandType)
+    {
+      return true;
+    }
+    if (CMDType.CMDExeCmd == command.commandType)
     {
       return true;
     }
@@ -463,6 +467,10 @@ public class CommandSceneController : MonoBehaviour
     for (int i = 0; i < titles.Length; i++)
     {
       optionButtons[i].GetComponent<Button>().GetComponentInChildren<Text>().text = titles[i];
+    }
+    for (int i = titles.Length; i < optionButtons.Length; i++)
+    {
+      optionButtons[i].SetActive(false);
     }
   }
 
