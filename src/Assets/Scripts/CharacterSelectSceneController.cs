@@ -41,10 +41,9 @@ public class CharacterSelectSceneController : MonoBehaviour
 
         UpdateUnlockData();
         selectedIndex = PlayerData.GetLastSelectedPlayerIndex();
-        int p_levelNumber =selectedIndex;
 
-        Debug.Log("当前关卡：" + p_levelNumber);
-        if (1 == p_levelNumber) /* 第二关 */
+        Debug.Log("当前关卡：" + selectedIndex);
+        if (1 == selectedIndex) /* 刘二二 */
         {
             buttons[1].transform.Find("SelectButton").Find("SelectButtonBG").gameObject.SetActive(false);
             buttons[1].transform.Find("SelectButton").Find("SelectButtonText").GetComponent<Text>().text = "选择";
@@ -205,8 +204,7 @@ public class CharacterSelectSceneController : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             int p_buttonIndex = i+1;
-            int p_unlockSkill = this.unlockPrices[this.selectedIndex];
-            if (PlayerData.GetSkillUnlock((i)))
+            if (PlayerData.GetSkillUnlock(i))
             {
                 buttons[p_buttonIndex].transform.Find("SelectButton").Find("SelectButtonBG").gameObject.SetActive(true);
                 buttons[p_buttonIndex].transform.Find("SelectButton").Find("SelectButtonText").GetComponent<Text>().text = "取消";

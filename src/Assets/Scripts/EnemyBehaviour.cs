@@ -70,8 +70,8 @@ public class EnemyBehaviour : MonoBehaviour {
         //    速度 水平与垂直方向
         m_startPos = gameObject.transform.position;
         m_fixedPos = new Vector3(m_startPos.x, (m_startPos.y - m_fixedDistanceY), 0);
-        float leftEdge = 5f; //画面总宽度
-        float hight = ((float)Screen.height) / ((float)Screen.width) * leftEdge; //总高度
+        float width = 5f; //画面总宽度
+        float hight = ((float)Screen.height) / ((float)Screen.width) * width; //总高度
         float moveBar = 0.7421875f; //moveBar高度
         m_bottomEdge = (hight/2-moveBar) * -1f; //下边界
     //      examine m_name to set speed

@@ -211,7 +211,6 @@ public class GameSceneController : MonoBehaviour
 
     public void setBloodWeaponBallAvailable()
     {
-        int currentLevelIndex = GameSceneController.levelIndexSelected;
     }
 
     public void weaponChange(int aWeaponType)

@@ -339,8 +339,8 @@ public class CommandSceneController : MonoBehaviour
   {
     string soundName = ((CMDPlaySound)command).soundName;
 
-    AudioClip bgSprite = Resources.Load(string.Format("Sound/{0}", soundName), typeof(AudioClip)) as AudioClip;
-    sfxAudioSource.PlayOneShot(bgSprite);
+    AudioClip audioClip = Resources.Load(string.Format("Sound/{0}", soundName), typeof(AudioClip)) as AudioClip;
+    sfxAudioSource.PlayOneShot(audioClip);
   }
 
   private void ExecuteCMDUserTouch(Command command)
