@@ -1,4 +1,4 @@
-// Issue jobs in the game scene, played through the example's scenes.
+// Tests of the game scene, played through the example's scenes.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

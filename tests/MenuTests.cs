@@ -1,4 +1,4 @@
-// Issue jobs in the menus, the story and the store, played through the example's scenes.
+// Tests of the menus, the story and the store, played through the example's scenes.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The rules that the jobs rest on: the story parser, saved data, hit points, bullets, fire rate, typing.
+// The rules that the game rests on: the story parser, saved data, hit points, bullets, fire rate, typing.
 using System;
 using System.Linq;
 using UnityEngine;
