@@ -5,23 +5,23 @@ public class GoToStory : MonoBehaviour {
 	public static void GoToPreLevelStory(int levelIndex){
 		//游戏关卡记录
 		GameSceneController.levelIndexSelected = levelIndex;
-		//关卡对话DTXT例如Pre01
-		string dtxtName = "Pre" + levelIndex.ToString ("D2");
-		//问题与答案的HTXt例如QA_00
-		string htxtName = "QA_00";
-		Debug.Log ("选择的关卡是：" + dtxtName + "问答是："+htxtName);
-		CommandSceneController.GoToCMDScene (dtxtName, htxtName);
+		//关卡对话的XML例如Pre01
+		string cmdFileName = "Pre" + levelIndex.ToString ("D2");
+		//问题与答案的XML例如QA_00
+		string qaFileName = "QA_00";
+		Debug.Log ("选择的关卡是：" + cmdFileName + "问答是："+qaFileName);
+		CommandSceneController.GoToCMDScene (cmdFileName, qaFileName);
 
 	}
 	public static void GoToAfterLevelStory(int levelIndex){
-		//关卡对话DTXT例如After01
-		string dtxtName = "After" + levelIndex.ToString ("D2");
+		//关卡对话的XML例如After01
+		string cmdFileName = "After" + levelIndex.ToString ("D2");
 
-		//问题与答案的HTXt例如QA_00
-		string htxtName = "QA_" + levelIndex.ToString("D2");
+		//问题与答案的XML例如QA_00
+		string qaFileName = "QA_" + levelIndex.ToString("D2");
 
-        Debug.Log ("filename:" + dtxtName);
+        Debug.Log ("filename:" + cmdFileName);
 
-		CommandSceneController.GoToCMDScene (dtxtName, htxtName);
+		CommandSceneController.GoToCMDScene (cmdFileName, qaFileName);
 	}
 }
